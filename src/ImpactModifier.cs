@@ -1,0 +1,8 @@
+public enum ImpactModifier
+{
+	/// <summary>
+	/// Says whether an impact value is read as a percent or an absolute amount.
+	/// </summary>
+	percent,
+	absolute
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Simple sample script that displays a bit of information about this sample
+/// </summary>
+public class SampleInfo : MonoBehaviour {
+
+    /// <summary>
+    /// OnGUI runs several times per frame, so this layout is rebuilt on every call and holds no
+    /// state.
+    /// </summary>
+    private void OnGUI() {
+        GUILayout.Label("iTween can spin, shake, punch, move, handle audio, fade color and transparency \nand much more with each task needing only one line of code.");
+        GUILayout.BeginHorizontal();
+        GUILayout.Label("iTween works with C#, JavaScript and Boo. For full documentation and examples visit:");
+       	if(GUILayout.Button("http://itween.pixelplacement.com")){
+			Application.OpenURL("http://itween.pixelplacement.com");
+		}
+        GUILayout.EndHorizontal();
+	}
+}
