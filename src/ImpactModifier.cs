@@ -3,6 +3,6 @@ public enum ImpactModifier
 	/// <summary>
 	/// Says whether an impact value is read as a percent or an absolute amount.
 	/// </summary>
-	percent,
+	percentile,
 	absolute
 }
