@@ -11,7 +11,7 @@ using JsonFx.Json;
 public class WebServices : MonoBehaviour
 {
 	private const bool debug = true;
-	private static string url = "https://game.example/ajax/server.interface.php";
+	public static string url = "https://game.example/ajax/server.interface.php";
 	private static WebServices instance;
 
 	public static WebServices Instance

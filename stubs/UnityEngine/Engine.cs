@@ -57,6 +57,9 @@ namespace UnityEngine
             Input.Clear();
         }
 
+        /// <summary>The active scene objects, in creation order.</summary>
+        public static List<GameObject> Objects() { return objects.Where(g => g.activeInHierarchy).ToList(); }
+
         /// <summary>Runs one frame.</summary>
         public static void Frame()
         {
