@@ -129,7 +129,8 @@ public partial class Host
         o.WriteLine("scene: " + Engine.loadedLevel);
         foreach (GameObject g in Engine.Objects())
         {
-            string name = g.transform.parent == null ? g.name : g.transform.parent.name + "/" + g.name;
+            string name = g.name;
+            for (Transform p = g.transform.parent; p != null && name.Count(ch => ch == '/') < 2; p = p.parent) name = p.name + "/" + name;
             string hidden = g.renderer != null && !g.renderer.enabled ? " (hidden)" : "";
             foreach (Component c in g.GetComponents<Component>())
             {

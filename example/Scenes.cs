@@ -61,6 +61,7 @@ public partial class Host
 
             actorPrefab = new GameObject("actor");
             actorPrefab.AddComponent<AnimatedActor>();
+            MakeFormAssets();
         });
     }
 
@@ -263,10 +264,5 @@ public partial class Host
         screen.replay = Button("Replay", root.transform, 200, 80);
         screen.next = Button("Next", root.transform, 380, 80);
         screen.lockerroom = Button("Lockerroom", root.transform, 560, 80);
-    }
-
-    void ContestFormScene()
-    {
-        Camera(true);
     }
 }

@@ -46,6 +46,7 @@ public class LockerRoom : MonoBehaviour {
 		leaderboards.action = Leaderboards;
 		// Level select and play both go to the LevelSelect scene.
 		levelselect.action = StartGame;
+		infoButton.action = Info;
 
 
 		signIn.action = SignIn;
@@ -93,6 +94,15 @@ public class LockerRoom : MonoBehaviour {
 	public void StartGame()
 	{	
 		StartCoroutine(FadeToStart("LevelSelect"));	
+	}
+
+	/// <summary>
+	/// Shows the contest terms alone; the form opens them at once when entered from here.
+	/// </summary>
+	public void Info()
+	{
+		ContestFormController.previousScene = "LockerRoom";
+		StartCoroutine(FadeToStart("ContestForm"));
 	}
 
 	public void TrophyRoom()

@@ -123,7 +123,7 @@ public class SceneControl : MonoBehaviour {
 		if(calledHandoff) { yield break; }
 		calledHandoff = true;
 		Static.ScoreBoard.UnlockBonus();
-		StartCoroutine(EndLevel("ScoreScreen")); 
+		StartCoroutine(EndLevel(GameState.ShouldShowForm() ? "ContestForm" : "ScoreScreen")); 
 	}
 	
 	public IEnumerator Reset() {

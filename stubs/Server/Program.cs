@@ -1,3 +1,4 @@
+// Start of the game server stand-in (not the real server): serves GameServer on 127.0.0.1.
 using System;
 using System.IO;
 using System.Threading;

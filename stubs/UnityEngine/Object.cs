@@ -157,11 +157,9 @@ namespace UnityEngine
 
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
         {
-            foreach (GameObject g in Hierarchy().Where(g => g.activeInHierarchy).ToList())
-            {
-                if (!Engine.Send(g, methodName, value) && options == SendMessageOptions.RequireReceiver)
-                    Debug.LogError("BroadcastMessage " + methodName + " has no receiver on " + g.name);
-            }
+            bool received = false;
+            foreach (GameObject g in Hierarchy().Where(g => g.activeInHierarchy).ToList()) received |= Engine.Send(g, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
     }
 

@@ -159,6 +159,7 @@ namespace UnityEngine
                 else error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (Exception e) { error = e.Message; }
+            if (error != null) Console.WriteLine("www: " + url + " failed: " + error);
         }
 
         public AudioClip GetAudioClip(bool threeD, bool stream) { return new AudioClip { name = url, isReadyToPlay = error == null }; }
