@@ -51,6 +51,7 @@ namespace UnityEngine
         /// <summary>Clears every object, asset, scene, preference and input state (a fresh player).</summary>
         public static void Reset()
         {
+            foreach (Object o in objects.Concat(assets).ToList()) Kill(o);
             objects.Clear(); assets.Clear(); coroutines.Clear(); destroyQueue.Clear(); pendingAwake.Clear(); scenes.Clear();
             pendingLevel = null; loadedLevel = null; frame = 0;
             PlayerPrefs.DeleteAll();
