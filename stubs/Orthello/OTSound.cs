@@ -1,5 +1,5 @@
 // Stand-in for Orthello's OTSound: one sound that OTSounds drives by messages (delay, play, playing time,
-// repeat, expired, destroy). Playing prints the clip's name.
+// repeat, expired, destroy). Playing prints the clip's name; a sound plays once, for its clip's length.
 using System;
 using UnityEngine;
 
@@ -10,8 +10,7 @@ public class OTSound
     public string name;
     public int tick;
     public bool isPlaying;
-    float delay, time, duration;
-    int repeat;
+    float delay, time;
     OTSoundClip clip;
 
     /// <summary>Looks the clip up by name in OTSounds and joins its list of sounds.</summary>
@@ -41,11 +40,8 @@ public class OTSound
                 time += value;
                 isPlaying = time < clip.clip.length;
                 return isPlaying;
-            case MessageType.Repeat:
-                if (repeat <= 0) return false;
-                repeat--;
-                return _boolMessage(MessageType.Play);
-            case MessageType.Expired: return duration > 0 && time >= duration;
+            case MessageType.Repeat: return false;
+            case MessageType.Expired: return time >= clip.clip.length;
             default:
                 OTSounds.instance.sounds.Remove(this);
                 return true;

@@ -155,7 +155,6 @@ namespace UnityEngine
     /// <summary>An orthographic camera looking along its forward axis; the screen is Screen.width × Screen.height.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }

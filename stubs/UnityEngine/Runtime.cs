@@ -9,9 +9,9 @@ using System.Net.Http;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { Escape }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum ScreenOrientation { Unknown, Portrait, LandscapeLeft }
+    public enum ScreenOrientation { LandscapeLeft }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public class RequireComponent : Attribute
@@ -140,7 +140,7 @@ namespace UnityEngine
     public class WWW
     {
         static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        public string url;
+        string url;
         public string text = "";
         public string error;
 
@@ -175,7 +175,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public void Play() { Console.WriteLine("audio: " + clip.name + " (playing)"); }
+        public void Play() { Console.WriteLine("audio: " + clip.name); }
         public void PlayOneShot(AudioClip clip) { Console.WriteLine("audio: " + clip.name); }
     }
 
