@@ -21,7 +21,7 @@ namespace UnityEngine
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static string pendingLevel;
-        public static int frame;
+        internal static int frame;
         public static string loadedLevel;
 
         /// <summary>Registers the builder that makes the objects of a scene.</summary>
