@@ -81,14 +81,13 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Collides with the mesh of its object's MeshFilter.</summary>
     public class MeshCollider : Collider
     {
-        public Mesh sharedMesh;
-
         internal override float? Cast(Ray ray, float maxDistance)
         {
-            Mesh m = sharedMesh;
-            if (m == null) { MeshFilter f = GetComponent<MeshFilter>(); m = f == null ? null : f.sharedMesh; }
+            MeshFilter f = GetComponent<MeshFilter>();
+            Mesh m = f == null ? null : f.sharedMesh;
             if (m == null) return null;
             N.Matrix4x4 world = transform.World;
             Vector3[] v = m.vertices.Select(p => Vector3.From(N.Vector3.Transform(p.Num, world))).ToArray();
@@ -126,7 +125,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public float distance;
-        public Vector3 point;
         public Collider collider;
     }
 
@@ -139,7 +137,7 @@ namespace UnityEngine
             foreach (Collider c in Engine.Find(typeof(Collider)).Cast<Collider>().Where(c => c.enabled).ToList())
             {
                 float? t = c.Cast(ray, distance);
-                if (t.HasValue) hits.Add(new RaycastHit { distance = t.Value, point = ray.origin + ray.direction * t.Value, collider = c });
+                if (t.HasValue) hits.Add(new RaycastHit { distance = t.Value, collider = c });
             }
             return hits.ToArray();
         }
