@@ -29,6 +29,7 @@ public partial class Host
         Engine.Scene("ScoreScreen", ScoreScreenScene);
         Engine.Scene("ContestForm", ContestFormScene);
         Load("LockerRoom");
+        Console.WriteLine("scene: " + Engine.loadedLevel);
     }
 
     public void Run(string line)
@@ -64,7 +65,6 @@ public partial class Host
     {
         Engine.LoadScene(scene);
         Engine.Frame();
-        Console.WriteLine("scene: " + Engine.loadedLevel);
     }
 
     public void Wait(float seconds)
@@ -146,7 +146,7 @@ public partial class Host
                 else if (c is UISprite sprite && g.name.EndsWith("error")) o.WriteLine("error " + name + ": " + (sprite.enabled ? "shown" : "hidden"));
             }
         }
-        foreach (string text in GUI.shown) o.WriteLine("gui: " + text);
+        foreach (string text in GUI.shown) o.WriteLine("gui: " + text.TrimEnd());
         return o.ToString();
     }
 }
