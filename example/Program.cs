@@ -17,7 +17,8 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             if (Console.IsInputRedirected && line.Trim().Length > 0) Console.WriteLine("> " + line.Trim());
-            host.Run(line);
+            try { host.Run(line); }
+            catch (Exception) { Console.WriteLine("bad command: " + line.Trim()); }
         }
         return 0;
     }
