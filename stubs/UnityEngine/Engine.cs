@@ -209,7 +209,7 @@ namespace UnityEngine
         }
 
         /// <summary>Clones an object's whole hierarchy, remapping fields that point into it, then sends Awake.</summary>
-        internal static Object Clone(Object original, Vector3? position)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -237,7 +237,7 @@ namespace UnityEngine
             GameObject root = (GameObject)map[source];
             root.name = source.name + "(Clone)";
             root.transform.position = position ?? source.transform.position;
-            root.transform.rotation = source.transform.rotation;
+            root.transform.rotation = rotation ?? source.transform.rotation;
             if (!assetMode) AwakeAll(root);
             return map[original];
         }
