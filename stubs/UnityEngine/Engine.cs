@@ -66,7 +66,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in Behaviours().Where(b => !b.started).ToList())
             {
-                if (!Live(mb) || mb.started) continue;
+                if (!Live(mb)) continue;
                 mb.started = true;
                 object result = Call(mb, "Start", null);
                 if (result is IEnumerator routine) StartCoroutine(mb, routine, null);
@@ -93,15 +93,14 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Behaviours()
         {
-            return objects.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>());
+            return Objects().SelectMany(g => g.components.OfType<MonoBehaviour>());
         }
 
         static bool Live(MonoBehaviour mb) { return mb && mb.enabled && mb.awoken && mb.gameObject.activeInHierarchy; }
 
         internal static IEnumerable<Object> Find(Type type)
         {
-            return objects.Where(g => !g.destroyed && g.activeInHierarchy)
-                .SelectMany(g => type.IsInstanceOfType(g) ? new Object[] { g } : g.components.Where(type.IsInstanceOfType).ToArray());
+            return Objects().SelectMany(g => g.components.Where(type.IsInstanceOfType));
         }
 
         internal static void Awaken(MonoBehaviour mb)
@@ -222,7 +221,6 @@ namespace UnityEngine
                 foreach (Component c in s.components.Skip(1))
                 {
                     Component cc = (Component)Activator.CreateInstance(c.GetType());
-                    cc.isAsset = assetMode;
                     copy.Attach(cc);
                     map[c] = cc;
                 }

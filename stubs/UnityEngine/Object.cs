@@ -137,7 +137,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            return Engine.Objects().FirstOrDefault(g => g.name == name);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
