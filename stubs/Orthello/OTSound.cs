@@ -7,7 +7,6 @@ public class OTSound
 {
     public enum MessageType { HasDelay, Wait, Play, Playing, Repeat, Expired, Destroy }
 
-    public string name;
     public int tick;
     public bool isPlaying;
     float delay, time;
@@ -16,7 +15,6 @@ public class OTSound
     /// <summary>Looks the clip up by name in OTSounds and joins its list of sounds.</summary>
     public OTSound(string name)
     {
-        this.name = name;
         OTSounds.instance.lookup.TryGetValue(name.ToLower(), out clip);
         OTSounds.instance.sounds.Add(this);
     }

@@ -1,17 +1,18 @@
-// Stand-in for the iTween tweening plug-in: Hash, and MoveBy, which moves the object by x/y/z over `time`
-// seconds (default 1) and then sends the `onComplete` message to it.
+// Stand-in for the iTween tweening plug-in: Hash, and MoveBy, which moves the object by x/y/z over one second
+// (iTween's default time; no caller gives another) and then sends the `onComplete` message to it.
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
     Vector3 amount, start;
-    float time = 1, elapsed;
+    const float time = 1;
+    float elapsed;
     string onComplete;
 
     public static Hashtable Hash(params object[] args)
     {
-        Hashtable table = new Hashtable(System.StringComparer.OrdinalIgnoreCase);
+        Hashtable table = new Hashtable();
         for (int i = 0; i + 1 < args.Length; i += 2) table[args[i]] = args[i + 1];
         return table;
     }
@@ -20,7 +21,6 @@ public class iTween : MonoBehaviour
     {
         iTween tween = target.AddComponent<iTween>();
         tween.amount = new Vector3(Get(args, "x"), Get(args, "y"), Get(args, "z"));
-        if (args.ContainsKey("time")) tween.time = Get(args, "time");
         tween.onComplete = args["onComplete"] as string;
         tween.start = target.transform.localPosition;
     }
