@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -39,16 +40,28 @@ public class ContestFormTests : IDisposable
     }
 
     [Fact]
-    public void JoinMarksEveryInvalidFieldAtOnceAndSendsNothing()
+    public void JoinMarksEveryInvalidFieldAtOnceAndSendsNothingUntilAllAreValid()
     {
-        host.Do("load ContestForm", "type firstName Ann", "type email x");
-        string printed = Play.Printed(() => host.Do("click Join", "wait 0.1"));
-        Assert.DoesNotContain("createUser", printed);
+        host.Do("load ContestForm", "type firstName Ann", "type email x", "click Join", "wait 0.1");
         string show = host.Show();
         Assert.Contains("error fields/firstName/error: hidden", show);
         Assert.Contains("error fields/lastName/error: shown", show);
         Assert.Contains("error fields/canadian/error: shown", show);
         Assert.Contains("error fields/association/error: shown", show);
+
+        Fill("ann@example.com");
+        string printed = Play.Printed(() => host.Do("type lastName ", "click Join", "wait 0.1"));
+        show = host.Show();
+        Assert.Contains("error fields/lastName/error: shown", show);
+        Assert.Equal(1, show.Split('\n').Count(l => l.EndsWith("error: shown")));
+
+        // A new store region clears the store picked for the old one.
+        printed += Play.Printed(() => host.Do("type lastName Lee", "click region_store", "wait 1.1", "click Quebec", "click Join", "wait 0.1"));
+        show = host.Show();
+        Assert.Contains("label store/button/label: Select Store", show);
+        Assert.Contains("error fields/store/error: shown", show);
+        Assert.Contains("error fields/lastName/error: hidden", show);
+        Assert.DoesNotContain("createUser", printed);
         Assert.Equal("ContestForm", Engine.loadedLevel);
     }
 
@@ -79,9 +92,10 @@ public class ContestFormTests : IDisposable
     {
         host.PlayLevel("drag 0 90");
         Assert.Equal("ContestForm", Engine.loadedLevel);
+        GameState.SetUID("100000000001");
         host.Do("click Skip", "wait 0.1");
         Assert.Equal("ScoreScreen", Engine.loadedLevel);
-        Assert.Equal("987654321023", GameState.GetUID());
+        Assert.Equal("100000000001", GameState.GetUID());
         host.PlayLevel("drag 0 90");
         Assert.Equal("ScoreScreen", Engine.loadedLevel);
     }

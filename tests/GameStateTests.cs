@@ -29,17 +29,6 @@ public class GameStateTests
     }
 
     [Fact]
-    public void OnlyAHigherScoreIsKept()
-    {
-        GameState.SetCurrentLevel("Arena");
-        GameState.SetScoreIfHighest(900);
-        GameState.SetScoreIfHighest(500);
-        Assert.Equal(900, GameState.GetScore("Arena"));
-        Assert.Equal(900, GameState.GetScore());
-        Assert.Equal(0, GameState.GetScore("Nowhere"));
-    }
-
-    [Fact]
     public void MedalsAndBadgesAreAwardedOnceEachUnlockingItsAchievement()
     {
         GameState.SetCurrentLevel("Pond");

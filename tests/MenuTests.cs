@@ -7,10 +7,16 @@ public class MenuTests
     public void LockerRoomButtonsOpenTheirScreensAndSignInFollowsTheService()
     {
         Host host = Play.Host();
+        PlayGameServices.signOut();
         host.Do("click Sign in", "wait 0.1");
         Assert.True(PlayGameServices.isSignedIn());
         Assert.Contains("toggle LockerRoom/Sign in: on", host.Show());
-        host.Do("click Sign in", "click Audio", "click Achievements", "wait 0.1");
+        host.Do("click Sign in", "wait 0.1");
+        Assert.False(PlayGameServices.isSignedIn());
+        Assert.Contains("toggle LockerRoom/Sign in: off", host.Show());
+        string printed = Play.Printed(() => host.Do("click Leaderboards", "click Achievements", "click Audio", "wait 0.1"));
+        Assert.Contains("play services: leaderboard", printed);
+        Assert.Contains("play services: achievements", printed);
         Assert.True(PlayGameServices.isSignedIn());
         Assert.False(GameState.IsAudioEnabled());
         host.Do("click Trophy room", "wait 1.2");
@@ -44,18 +50,24 @@ public class MenuTests
     }
 
     [Fact]
-    public void ArrowsMoveTheCardsAndDisableAtTheEdges()
+    public void ArrowsMoveTheCardsAndDisableAtTheEdgesAndBackOrEscapeLeaves()
     {
         Host host = Play.Host();
-        host.Do("load TrophyCase", "wait 1.2");
-        for (int i = 0; i < 4; i++) host.Do("click Left", "wait 1.1");
-        Transform slider = ((CaseSlider)Object.FindObjectOfType(typeof(CaseSlider))).transform;
-        Assert.Equal(-4 * 257, slider.position.x, 1);
-        Assert.Contains("button Left: disabled", host.Show());
-        Assert.Contains("button Right: enabled", host.Show());
-        host.Do("click Left", "wait 1.1");
-        Assert.Equal(-4 * 257, slider.position.x, 1);
-        host.Do("click Back", "wait 2.2");
+        foreach (string scene in new[] { "TrophyCase", "LevelSelect" })
+        {
+            host.Do("load " + scene, "wait 1.2");
+            Assert.Contains("button Right: disabled", host.Show());
+            for (int i = 0; i < 4; i++) host.Do("click Left", "wait 1.1");
+            Transform slider = ((Component)Object.FindObjectOfType(scene == "TrophyCase" ? typeof(CaseSlider) : typeof(Slider))).transform;
+            Assert.Equal(-4 * 257, slider.position.x, 1);
+            Assert.Contains("button Left: disabled", host.Show());
+            Assert.Contains("button Right: enabled", host.Show());
+            host.Do("click Left", "wait 1.1");
+            Assert.Equal(-4 * 257, slider.position.x, 1);
+            host.Do("click Back", "wait 2.2");
+            Assert.Equal("LockerRoom", Engine.loadedLevel);
+        }
+        host.Do("load LevelSelect", "wait 1.2", "key Escape", "wait 2.2");
         Assert.Equal("LockerRoom", Engine.loadedLevel);
     }
 
@@ -79,7 +91,8 @@ public class MenuTests
     {
         Host host = Play.Host();
         host.Do("load Rules", "wait 1.2");
-        Assert.Contains("gui: Contest rules, part 4", host.Show());
+        string show = host.Show();
+        for (int part = 1; part <= 4; part++) Assert.Contains("gui: Contest rules, part " + part, show);
         host.Do("click Back To LockerRoom");
         Assert.Equal("LockerRoom", Engine.loadedLevel);
     }

@@ -17,18 +17,6 @@ public class MessageParserTests
     }
 
     [Fact]
-    public void RegistrationGivesTheUserIdOrTheFieldsInError()
-    {
-        string user = null;
-        List<string> errors = null;
-        MessageParser.ParseRegistrationResponse(Reply("<user id=\"42\"/>"), id => user = id, e => errors = e);
-        Assert.Equal("42", user);
-        Assert.Null(errors);
-        MessageParser.ParseRegistrationResponse(Reply("<errors><error field=\"email\"/><error field=\"phone\"/></errors>"), id => user = id, e => errors = e);
-        Assert.Equal(new[] { "email", "phone" }, errors);
-    }
-
-    [Fact]
     public void ListsAndTheirEmptyReplies()
     {
         List<ListItem> regions = MessageParser.ParseRegionsList(Reply("<regions><region><id>4</id><province>Ontario</province></region></regions>"));

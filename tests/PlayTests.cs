@@ -24,13 +24,14 @@ public class PlayTests
     }
 
     [Fact]
-    public void AShotTooWeakForTheConditionScoresNothing()
+    public void ADragToTheRightTurnsTheArmAndAimsTheShotAtTheSocksOnTheLeft()
     {
         Host host = Ready();
-        // The puck reaches the dryer slower than its power condition asks.
-        host.Do("drag 0 70", "wait 7");
-        Assert.Equal(0, Static.ScoreBoard.score);
-        Assert.Contains("shot icons: 5 left", host.Show());
+        string printed = Play.Printed(() => host.Do("drag 120 110", "wait 3"));
+        Assert.Equal(250, Static.ScoreBoard.score);
+        Assert.Contains("audio: assets/Basement/flop.wav", printed);
+        Assert.Contains("anim: socks(Clone) plays wobble", printed);
+        Assert.DoesNotContain("plays hit", printed);
     }
 
     [Fact]
