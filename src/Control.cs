@@ -170,7 +170,7 @@ public class Control : ResetableActor
         
         yield return new WaitForSeconds(delay);
 
-        // Setting shotused stops further input until Reset.
+        // shotused, set on release, stops further input until Reset.
         shotused = true;
         Shoot();
         
@@ -234,8 +234,9 @@ public class Control : ResetableActor
         if (Input.GetMouseButtonUp(0) && !ActionRunning)
         {
             // Marks an action as running so dragging and release are ignored until the action clip
-            // ends.
+            // ends, and the shot as used, since the clip can end before the delayed shot fires.
             complete = true;
+            shotused = true;
             DoAction();
         }
         lastpos = newpos;

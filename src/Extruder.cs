@@ -238,11 +238,12 @@ public class Extruder : MonoBehaviour {
 	//http://stackoverflow.com/questions/6989100/sort-points-in-clockwise-order
 	private bool ClockWise (Vector3 avg, Vector3 a, Vector3 b)
 	{
-		// Points on or right of x=0 sort before points left of it. This tests the raw x, not x
-		// relative to the centroid.
-		if (a.x >= 0 && b.x < 0)
+		// Points on or right of the centroid sort before points left of it.
+		if (a.x - avg.x >= 0 && b.x - avg.x < 0)
 			return true;
-		if (a.x == 0 && b.x == 0)
+		if (a.x - avg.x < 0 && b.x - avg.x >= 0)
+			return false;
+		if (a.x - avg.x == 0 && b.x - avg.x == 0)
 			return a.y < b.y;
 
 		// This is the 2D cross product of a and b about the centroid; a negative value means a is

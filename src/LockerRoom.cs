@@ -18,7 +18,8 @@ public class LockerRoom : MonoBehaviour {
 	// Use this for initialization
 	public void Awake ()
 	{
-		GameState.SetUID("987654321023");
+		// The fixed id stands in only until a real one is stored.
+		if (GameState.GetUID().IsEmptyString()) GameState.SetUID("987654321023");
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 
 		// Reuse a ScreenFader that is already in the scene, and create one from the prefab only

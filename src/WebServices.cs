@@ -68,7 +68,7 @@ public class WebServices : MonoBehaviour
 	}
 
 	public static bool IsRegistered() {
-		return GameState.GetUID() == String.Empty;
+		return GameState.GetUID() != String.Empty;
 	}
 
 	public static bool ShouldHaveSession() {
@@ -110,6 +110,9 @@ public class WebServices : MonoBehaviour
 					SubmitScore();
 					result(true);
 				}
+				else {
+					result(false);
+				}
 			});
 		}
 		else {
@@ -123,6 +126,9 @@ public class WebServices : MonoBehaviour
 						if(couldGetSession) {
 							SubmitScore();
 							result(true);
+						}
+						else {
+							result(false);
 						}
 					});
 				}

@@ -37,6 +37,8 @@ public class ContestFormTests : IDisposable
         host.Do("click Join", "wait 0.1");
         Assert.Equal("ScoreScreen", Engine.loadedLevel);
         Assert.Equal("100000000001", GameState.GetUID());
+        host.Do("load LockerRoom");
+        Assert.Equal("100000000001", GameState.GetUID());
     }
 
     [Fact]

@@ -33,6 +33,18 @@ public class ExtruderTests
     }
 
     [Fact]
+    public void AnOutlineAcrossXZeroOffItsCentreTurnsOneWay()
+    {
+        List<Vector2> outline = new List<Vector2> { new Vector2(-10, 50), new Vector2(100, 0), new Vector2(100, 50), new Vector2(-10, 0) };
+        Vector3[] v = new Extruder().Extrude(outline, 0, 0).vertices;
+        for (int i = 0; i < 4; i++)
+        {
+            Vector3 a = v[i], b = v[(i + 1) % 4], c = v[(i + 2) % 4];
+            Assert.True((b.x - a.x) * (c.y - b.y) - (b.y - a.y) * (c.x - b.x) < 0);
+        }
+    }
+
+    [Fact]
     public void AnotherCountGivesNull()
     {
         Assert.Null(new Extruder().Extrude(Outline(6), 0, 0));

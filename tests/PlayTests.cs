@@ -14,7 +14,8 @@ public class PlayTests
     public void AShotThatMeetsItsConditionScoresAndPlaysItsSoundAndAnimation()
     {
         Host host = Ready();
-        string printed = Play.Printed(() => host.Do("drag 0 90", "wait 3"));
+        // A second release before the delayed shot fires is ignored.
+        string printed = Play.Printed(() => host.Do("drag 0 90", "drag 0 90", "wait 3"));
         Assert.Equal(300, Static.ScoreBoard.score);
         Assert.Contains("audio: assets/Basement/clunk.wav", printed);
         Assert.Contains("anim: dryer(Clone) plays hit", printed);
