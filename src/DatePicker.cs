@@ -119,7 +119,7 @@ public class DatePicker:MonoBehaviour {
     }
     /// <summary>
     /// Out-of-range steps are ignored rather than wrapped around. A month change resets the day to
-    /// 1, so it never exceeds the new month's length.
+    /// 1, and a year change keeps it within the month, so it never exceeds the month's length.
     /// </summary>
     void HandleChanges(int y, int m, int d) {
 
@@ -143,6 +143,7 @@ public class DatePicker:MonoBehaviour {
             // Years stay between 1900 and 2013 inclusive.
             if (SelectedYear + y >= 1900 && SelectedYear + y <= 2013) {
                 SelectedYear = SelectedYear + y;
+                SelectedDay = Math.Min(SelectedDay, System.DateTime.DaysInMonth(SelectedYear, SelectedMonth));
             }
         
         }

@@ -222,9 +222,8 @@ public class GameState
 	public static void AddBadge(string badge)
 	{		
 		string temp = PlayerPrefs.GetString(BADGES,string.Empty);
-		// With nothing stored, the split gives one empty entry, so the saved string starts with a
-		// comma. Badges() then returns an empty string as a badge.
-		string[] tempAr = temp.Split(DELIMETER);		
+		// Empty entries are dropped, so with nothing stored the list starts empty.
+		string[] tempAr = temp.Split(new char[] {DELIMETER}, StringSplitOptions.RemoveEmptyEntries);		
 		
 		List<string> badges = new List<string> (tempAr);
 		

@@ -85,6 +85,7 @@ public class SceneControl : MonoBehaviour {
 			music.volume = Mathf.Lerp(start, end, t);
 			yield return null;
 		} 
+		music.volume = end;
 	}
 
 	public IEnumerator DelayReady() {
@@ -120,8 +121,9 @@ public class SceneControl : MonoBehaviour {
 	}
 	
 	IEnumerator HandOff() { 
-		if(calledHandoff) { yield break; }
+		if(calledHandoff || clickedback) { yield break; }
 		calledHandoff = true;
+		clickedback = true;
 		Static.ScoreBoard.UnlockBonus();
 		StartCoroutine(EndLevel(GameState.ShouldShowForm() ? "ContestForm" : "ScoreScreen")); 
 	}

@@ -29,7 +29,7 @@ public class ToggleButton : MonoBehaviour {
 			if (action != null) {
 				action(on);
 			}
-		} else if (dontSetSelf) {
+		} else if (dontSetSelf && action != null) {
 			action(on);
 		}
 	}
