@@ -38,7 +38,7 @@ public class AnimatedActor : ResetableActor
 
             // Only the final command may loop; an earlier looping clip would stall the sequence,
             // since looped clips just wait one second.
-            bool loop = (i == cmds.Count - 1 && ac.loop) ? true : false;
+            bool loop = i == cmds.Count - 1 && ac.loop;
             yield return StartCoroutine(PlayAnimation(ac.name, loop));
         }
 
@@ -80,11 +80,11 @@ public class AnimatedActor : ResetableActor
         // second, e.g. 15 frames at speed 1.
         if (this.name == "railing" || this.name == "insulation")
         {
-            animationController.GetComponent<OTAnimatingSprite>().speed = 30f / (float)frames;
+            animationController.GetComponent<OTAnimatingSprite>().speed = 30f / frames;
         }
         else
         {
-            animationController.GetComponent<OTAnimatingSprite>().speed = 15f / (float)frames;
+            animationController.GetComponent<OTAnimatingSprite>().speed = 15f / frames;
         }
     }
 

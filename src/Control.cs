@@ -218,7 +218,7 @@ public class Control : ResetableActor
         
         if (Input.GetMouseButton(0) && !ActionRunning)
         {
-            Vector2 difference = (Vector2)(newpos - lastpos);
+            Vector2 difference = newpos - lastpos;
 
             // clamp
             check = targeterArm.localScale.y + difference.y;
@@ -273,7 +273,7 @@ public class Control : ResetableActor
     {
         OTAnimatingSprite anim = animationController.GetComponent<OTAnimatingSprite>();
         int frames = anim._animation.GetFrameset(name).frameNames.Length;
-        animationController.GetComponent<OTAnimatingSprite>().speed = 15f / (float)frames;
+        animationController.GetComponent<OTAnimatingSprite>().speed = 15f / frames;
     }
 
     private void DoAction()

@@ -219,7 +219,6 @@ public class Extruder : MonoBehaviour {
 		Vector3 avgVect = points.Aggregate((runningSum, nextVect) => runningSum + nextVect) / points.Count;
 
 		bool mustSort = true;
-		int counter = 0;
 		// A bubble sort over adjacent pairs that repeats until a pass makes no swap. For four
 		// points that means at most four passes.
 		while(mustSort) {
@@ -230,7 +229,6 @@ public class Extruder : MonoBehaviour {
 					mustSort = true;
 				}
 			}
-			counter++;
 		}
 		return points;
 	}

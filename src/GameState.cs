@@ -29,14 +29,14 @@ public class GameState
 			levelNames.Add(enumInfo.ToString());
 		}		
 		//unlock initial level.
-		unlocked.Add(levelNames[0].ToString().Split(ENUMDELIM)[0]);		
+		unlocked.Add(levelNames[0].Split(ENUMDELIM)[0]);		
 		for(int i = 0; i<levelNames.Count; i++)
 		{
 			// A level unlocks when the one before it has a best score reaching its bronze
 			// threshold. The last level is skipped because nothing follows it.
-			if(PlayerPrefs.GetInt(levelNames[i],0) >= MedalThreshold(levelNames[i].ToString().Split(ENUMDELIM)[0],MedalType.Bronze) && i != levelNames.Count-1)
+			if(PlayerPrefs.GetInt(levelNames[i],0) >= MedalThreshold(levelNames[i].Split(ENUMDELIM)[0],MedalType.Bronze) && i != levelNames.Count-1)
 			{
-				unlocked.Add(levelNames[i+1].ToString().Split(ENUMDELIM)[0]);
+				unlocked.Add(levelNames[i+1].Split(ENUMDELIM)[0]);
 			}
 		}
 		return unlocked;
@@ -344,8 +344,7 @@ public class GameState
 			{		
 				// The MedalType numeric value is used as the split index, so those enum values
 				// must match the threshold positions in LevelInfo names.
-				int threshold = int.Parse(enumInfo.ToString().Split(ENUMDELIM)[((int)medal)]);
-				return threshold;
+				return int.Parse(enumInfo.ToString().Split(ENUMDELIM)[(int)medal]);
 			}
 		}
 		// An unknown level gives a threshold of 0, which any score meets.
@@ -359,8 +358,7 @@ public class GameState
 		{
 			if(enumInfo.ToString().Split(ENUMDELIM)[0].Equals(GetCurrentLevel()))
 			{		
-				int threshold = int.Parse(enumInfo.ToString().Split(ENUMDELIM)[((int)medal)]);
-				return threshold;
+				return int.Parse(enumInfo.ToString().Split(ENUMDELIM)[(int)medal]);
 			}
 		}
 		return 0;

@@ -45,7 +45,7 @@ public class ScoreScreen : MonoBehaviour {
 		};
 
 		// Formatted with group separators, e.g. 1234567 becomes 1,234,567.
-		scoreText.text = GameState.latestScore.ToString("#,##0") + string.Empty;				
+		scoreText.text = GameState.latestScore.ToString("#,##0");				
 
 		GameState.SetScoreIfHighest(GameState.latestScore);
 
