@@ -347,7 +347,7 @@ public class ContestFormController:MonoBehaviour {
       
 
         yield return new WaitForSeconds(1);
-        var items2 = new List<ListItem>() {
+        var regions = new List<ListItem>() {
             new ListItem("Alberta",2),
             new ListItem("British Columbia",6),
             new ListItem("Manitoba",5),
@@ -360,7 +360,7 @@ public class ContestFormController:MonoBehaviour {
             new ListItem("Quebec",10),
             new ListItem("Saskatchewan",9)   
         };
-        items(items2);
+        items(regions);
     
     }
 

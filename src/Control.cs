@@ -62,7 +62,7 @@ public class Control : ResetableActor
 	private float power;
 	
 	private float check;
-	private bool hitfActionFrame;
+	private bool hitActionFrame;
 	
 	/// <summary>
 	/// Has the shot been used
@@ -264,7 +264,7 @@ public class Control : ResetableActor
 
         
 
-        hitfActionFrame = false;
+        hitActionFrame = false;
         SetVisible(false);
         shotused = false;
     }

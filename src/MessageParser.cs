@@ -70,11 +70,11 @@ public class MessageParser : MonoBehaviour {
 		if (userIdNode != null) {
 			newUser(userIdNode.Attributes.GetNamedItem("id").Value);
 		} else if (errors != null) {
-			List<string> errornew = new List<string>();
+			List<string> errorFields = new List<string>();
 			foreach(XmlNode errornode in errors) {
-				errornew.Add(errornode.Attributes.GetNamedItem("field").Value);
+				errorFields.Add(errornode.Attributes.GetNamedItem("field").Value);
 			}
-			foundErrors(errornew);
+			foundErrors(errorFields);
 		}
 		
 	} // end RegistrationResponse

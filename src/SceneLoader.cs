@@ -149,10 +149,10 @@ public class SceneLoader : MonoBehaviour {
 	public IEnumerator LoadPlayer() {
 		GameObject atlas_Instance = data.playerData.atlas.Duplicate();
 		atlas_Instance.GetComponent<OTSpriteAtlasSparrow>().name = atlas_Instance.name;
-		ActorMetaData trp = new ActorMetaData();
-		trp.act = data.playerData;
-		trp.atlas = atlas_Instance.GetComponent<OTSpriteAtlasSparrow>();
-		playerMetaData = trp;
+		ActorMetaData metaData = new ActorMetaData();
+		metaData.act = data.playerData;
+		metaData.atlas = atlas_Instance.GetComponent<OTSpriteAtlasSparrow>();
+		playerMetaData = metaData;
 		
 		while(! playerMetaData.atlas.done) {
 			yield return null;
