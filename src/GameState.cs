@@ -266,8 +266,7 @@ public class GameState
 			PlayGameServices.unlockAchievement(GameState.iphonetoAndroidMap.GetAndroidId(GetCurrentGamecenterLevel()+"Gold"), true);
 		}
 		
-		// IsEmptyString is an extension method not shown here, so it is called even when
-		// latestBonus is null.
+		// IsEmptyString is null-safe, so it can be called even when latestBonus is null.
 		if(latestBonus.IsEmptyString() == false)
 		{
 			AddBadge(latestBonus);

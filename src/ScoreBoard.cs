@@ -47,7 +47,7 @@ public class ScoreBoard : MonoBehaviour {
 		
 		shots++;
 		
-		if (shots > max) { shots = 6; } // cap shots at 6 because there are 6 pucks
+		if (shots > max) { shots = max; } // cap shots at 6 because there are 6 pucks
 		// Hides the first `shots` icons, so puckIcons needs at least six entries.
 		for (int j = 0; j < shots; j++) {
 			puckIcons[j].GetComponent<Renderer>().enabled = false;

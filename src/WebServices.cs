@@ -23,7 +23,7 @@ public class WebServices : MonoBehaviour
 				GameObject found = GameObject.Find("WebServices");
 				if (found != null)
 				{
-					instance = GameObject.Find("WebServices").GetComponent<WebServices>();
+					instance = found.GetComponent<WebServices>();
 				}
 				if (!instance)
 				{
